@@ -33,7 +33,7 @@ public class GameController : MonoBehaviour
         for (int i = 0; i < number; i++)
         {
             int rnd = Random.Range(0, Entity.entity.allGrounds.Count);
-            while (Entity.entity.allGrounds[rnd].blocked && Entity.entity.allGrounds[rnd].inEntity && Entity.entity.allGrounds[rnd].touched)
+            while (Entity.entity.allGrounds[rnd].blocked || Entity.entity.allGrounds[rnd].inEntity || Entity.entity.allGrounds[rnd].touched)
             {
                 rnd = Random.Range(0, Entity.entity.allGrounds.Count);
             }
