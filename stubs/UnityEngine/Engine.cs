@@ -23,7 +23,6 @@ namespace UnityEngine
         static double now;
         static bool building;
         static GameObject hovered;
-        static Vector3? press;
 
         public static void Register(int buildIndex, Action build)
         {
@@ -87,6 +86,20 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            Run(null);
+        }
+
+        /// <summary>
+        /// The mouse is pressed over point: Fire1 is down for one frame, and the object there gets
+        /// OnMouseDown and OnPointerDown.
+        /// </summary>
+        public static void Press(Vector3 point)
+        {
+            Run(point);
+        }
+
+        static void Run(Vector3? press)
+        {
             List<MonoBehaviour> fresh;
             while ((fresh = Behaviours().Where(b => !b.started).ToList()).Count > 0)
             {
@@ -101,7 +114,6 @@ namespace UnityEngine
             {
                 mouse = press.Value;
                 fire = true;
-                press = null;
                 foreach (Component component in At(mouse)?.components.ToList() ?? new List<Component>())
                 {
                     Send(component, "OnMouseDown");
@@ -129,16 +141,6 @@ namespace UnityEngine
                 pendingScene = -1;
                 Load(index);
             }
-        }
-
-        /// <summary>
-        /// The mouse is pressed over point: Fire1 is down for one frame, and the object there gets
-        /// OnMouseDown and OnPointerDown.
-        /// </summary>
-        public static void Press(Vector3 point)
-        {
-            press = point;
-            Frame();
         }
 
         /// <summary>
