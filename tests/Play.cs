@@ -32,16 +32,23 @@ public static class Play
         }
     }
 
-    // A level of character, entered from the menu, after its first second.
+    // A level of character, entered from a new menu.
     public static void Level(int seed, int character)
     {
-        Start(seed, "wait 0.1", "call ChangeScene " + (character + 1), "wait 1.1");
+        Start(seed, "wait 0.1");
+        Enter(character);
+    }
+
+    // From the menu: the level of character, after its first second.
+    static void Enter(int character)
+    {
+        Type("call ChangeScene " + (character + 1), "wait 1.1");
     }
 
     // From the menu: enters the level of character and blocks every free neighbour of the entity.
     public static void Capture(int character)
     {
-        Type("call ChangeScene " + (character + 1), "wait 1.1");
+        Enter(character);
         Ground[] neighbours = Around(1);
         foreach (Ground ground in neighbours.Skip(1))
         {
