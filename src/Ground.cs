@@ -206,7 +206,7 @@ public class Ground : MonoBehaviour
         Vector3 currentPos = Entity.entity.transform.position;
         foreach (Transform t in groundNotBlocked)
         {
-            Vector3 diff = (t.position) + currentPos;
+            Vector3 diff = (t.position) - currentPos;
             float curDist = diff.sqrMagnitude;
             if (curDist > minDist)
             {

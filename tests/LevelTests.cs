@@ -77,12 +77,23 @@ public class LevelTests
     [Fact]
     public void BlockingTheRouteSearchesANewOne()
     {
-        Play.Level(1, 0);
+        Play.Level(0, 0);
         Ground onRoute = Entity.entity.selectedBestWay.Select(t => t.GetComponent<Ground>()).First(g => !g.inEntity);
         Play.Type("click " + onRoute.name);
         Assert.Contains("Way Blocked!, Searching New Way", Play.Printed);
         Assert.DoesNotContain(onRoute.transform, Entity.entity.selectedBestWay);
         Assert.True(Entity.entity.wayAvailablePoint);
+
+        // Off the board's centre too, each route found steps away from the entity.
+        Play.Type("wait 0.6");
+        onRoute = Entity.entity.selectedBestWay.Skip(Entity.entity.numberOfWay).Select(t => t.GetComponent<Ground>()).First(g => !g.inEntity);
+        Play.Type("click " + onRoute.name);
+        Vector3 at = Entity.entity.transform.position;
+        Assert.NotEqual(new Vector3(0, 0), at);
+        foreach (var way in new[] { Entity.entity.bestWayList0, Entity.entity.bestWayList1, Entity.entity.bestWayList2, Entity.entity.bestWayList3, Entity.entity.bestWayList4, Entity.entity.bestWayList5 }.Where(w => w.Count > 0))
+        {
+            Assert.True(Vector3.Distance(way[1].position, at) > Vector3.Distance(way[0].position, at), way[0].name + " to " + way[1].name);
+        }
     }
 
     [Fact]
