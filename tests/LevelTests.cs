@@ -78,7 +78,9 @@ public class LevelTests
     public void BlockingTheRouteSearchesANewOne()
     {
         Play.Level(0, 0);
-        Ground onRoute = Entity.entity.selectedBestWay.Select(t => t.GetComponent<Ground>()).First(g => !g.inEntity);
+        // The first tile of the route that is left to walk.
+        Ground NextOnRoute() => Entity.entity.selectedBestWay.Skip(Entity.entity.numberOfWay).Select(t => t.GetComponent<Ground>()).First(g => !g.inEntity);
+        Ground onRoute = NextOnRoute();
         Play.Type("click " + onRoute.name);
         Assert.Contains("Way Blocked!, Searching New Way", Play.Printed);
         Assert.DoesNotContain(onRoute.transform, Entity.entity.selectedBestWay);
@@ -86,7 +88,7 @@ public class LevelTests
 
         // Off the board's centre too, each route found steps away from the entity.
         Play.Type("wait 0.6");
-        onRoute = Entity.entity.selectedBestWay.Skip(Entity.entity.numberOfWay).Select(t => t.GetComponent<Ground>()).First(g => !g.inEntity);
+        onRoute = NextOnRoute();
         Play.Type("click " + onRoute.name);
         Vector3 at = Entity.entity.transform.position;
         Assert.NotEqual(new Vector3(0, 0), at);
