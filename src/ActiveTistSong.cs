@@ -12,7 +12,6 @@ public class ActiveTistSong : MonoBehaviour
 
     void Start()
     {
-        AudioSource audio = GetComponent<AudioSource>();
     }
 
     void Update()

@@ -82,10 +82,7 @@ public class Ground : MonoBehaviour
             }
         }
         bestWay = GetFarInNoTouchedGrounds();
-        Ground groundInitial = this;
-
-
-        bestWay.GetComponent<Ground>().CheckingBestWayForGround(groundInitial);
+        bestWay.GetComponent<Ground>().CheckingBestWayForGround(this);
     }
 
     // Check the possibility of all way (from Initial Ground)
@@ -96,7 +93,6 @@ public class Ground : MonoBehaviour
             return;
 
         check = true;
-        Ground initialGround = groundInitial;
         groundsCols = Physics2D.CircleCastAll(transform.position, radius, transform.forward, 0, groundLayer);
         for (int nn = 0; nn < groundsCols.Length; nn++)
         {
@@ -105,7 +101,7 @@ public class Ground : MonoBehaviour
                 // isLast ends the link-following loop in SendWayToEntity.
                 isLast = true;
                 bestWay = groundsCols[nn].transform;
-                initialGround.SendWayToEntity();
+                groundInitial.SendWayToEntity();
                 print("Sending to Player");
                 return;
             }
@@ -116,7 +112,7 @@ public class Ground : MonoBehaviour
         }
 
         bestWay = GetFarInNoTouchedGrounds();
-        bestWay.GetComponent<Ground>().CheckingBestWayForGround(initialGround);
+        bestWay.GetComponent<Ground>().CheckingBestWayForGround(groundInitial);
     }
 
     // When the way is completed send to Entity to save in list, so you can calc all ways (form Initial Ground) and choose one of them
@@ -206,7 +202,7 @@ public class Ground : MonoBehaviour
         Vector3 currentPos = Entity.entity.transform.position;
         foreach (Transform t in groundNotBlocked)
         {
-            Vector3 diff = (t.position) - currentPos;
+            Vector3 diff = t.position - currentPos;
             float curDist = diff.sqrMagnitude;
             if (curDist > minDist)
             {

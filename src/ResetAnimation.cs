@@ -39,17 +39,13 @@ public class ResetAnimation : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     /// </summary>
     void Start()
     {
-        AudioSource audio = GetComponent<AudioSource>();
-
         UnityFactory.factory.autoSearch = true;
 
         UnityFactory.factory.LoadData(data);
-        GameObject TransformFlamenco = gameObject;
-       
 
         // Builds the armature named by the factory field onto this same GameObject. The result
         // replaces anything assigned to animacionn in the Inspector.
-        animacionn = UnityFactory.factory.BuildArmatureComponent(factory, null, null, null, TransformFlamenco);
+        animacionn = UnityFactory.factory.BuildArmatureComponent(factory, null, null, null, gameObject);
     }
 
 
