@@ -329,7 +329,7 @@ public class Entity : MonoBehaviour
             }
             foreach (Ground ground in notBlockedGrounds)
             {
-                ground.transform.GetComponent<Ground>().CheckingBestWayForEntity();
+                ground.CheckingBestWayForEntity();
             }
 
             // Picks a route list at random. An empty pick may be rerolled by the checks that
@@ -466,7 +466,7 @@ public class Entity : MonoBehaviour
                 }
             }
             wayAvailablePoint.GetComponent<Ground>().touched = true;
-            print(wayAvailablePoint.transform.name + " Selected to Move");
+            print(wayAvailablePoint.name + " Selected to Move");
             DetermineAngle();
 
             // The move finishes in MoveEntity after timeToResetAnim seconds; MovingEntity animates

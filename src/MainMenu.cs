@@ -140,7 +140,7 @@ public class MainMenu : MonoBehaviour
             }
 
 
-            specialLevel.gameObject.SetActive(true);
+            specialLevel.SetActive(true);
         }
 
     }

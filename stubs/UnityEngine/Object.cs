@@ -57,8 +57,6 @@ namespace UnityEngine
 
         public Transform transform => (Transform)components[0];
 
-        public GameObject gameObject => this;
-
         public void SetActive(bool value)
         {
             if (value != activeSelf)
