@@ -125,45 +125,45 @@ public class Entity : MonoBehaviour
             }
         }
 
-        // Integer Random.Range excludes its maximum, so test is 0 to 4. If the chosen list is
-        // empty, selectedBestWay stays empty and SearchWay builds a fresh route later.
-        int test = Random.Range(0, 5);
-        if (test == 0)
+        // Integer Random.Range excludes its maximum, so randomBestWay is 0 to 4. If the chosen list
+        // is empty, selectedBestWay stays empty and SearchWay builds a fresh route later.
+        int randomBestWay = Random.Range(0, 5);
+        if (randomBestWay == 0)
         {
             for (int kk = 0; kk < bestWayList0.Count; kk++)
             {
                 selectedBestWay.Add(bestWayList0[kk]);
             }
         }
-        if (test == 1)
+        if (randomBestWay == 1)
         {
             for (int kk = 0; kk < bestWayList1.Count; kk++)
             {
                 selectedBestWay.Add(bestWayList1[kk]);
             }
         }
-        if (test == 2)
+        if (randomBestWay == 2)
         {
             for (int kk = 0; kk < bestWayList2.Count; kk++)
             {
                 selectedBestWay.Add(bestWayList2[kk]);
             }
         }
-        if (test == 3)
+        if (randomBestWay == 3)
         {
             for (int kk = 0; kk < bestWayList3.Count; kk++)
             {
                 selectedBestWay.Add(bestWayList3[kk]);
             }
         }
-        if (test == 4)
+        if (randomBestWay == 4)
         {
             for (int kk = 0; kk < bestWayList4.Count; kk++)
             {
                 selectedBestWay.Add(bestWayList4[kk]);
             }
         }
-        if (test == 5)
+        if (randomBestWay == 5)
         {
             for (int kk = 0; kk < bestWayList5.Count; kk++)
             {

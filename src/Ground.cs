@@ -20,7 +20,7 @@ public class Ground : MonoBehaviour
     public float radius;
 
 
-    // groundNotBled is used to check the possibility of the best way for that ground (one of the enabled nearby grounds), each ground make a list and then activate GetFarInNoTouchedGrounds()
+    // groundNotBlocked is used to check the possibility of the best way for that ground (one of the enabled nearby grounds), each ground make a list and then activate GetFarInNoTouchedGrounds()
     // and return a best way (one of the nearby gruond)
     public List<Transform> groundNotBlocked;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-//Guarda y Referencia los archivos de DratonBonesPRO
+//Guarda y Referencia los archivos de DragonBones Pro
 using DragonBones;
 
 /// <summary>
